@@ -3,6 +3,13 @@ using System.Reflection;
 using System.Collections.Generic;
 
 namespace Mars.Json {
+    internal interface ISetWrapper { void SetValue(ref object owner, object value); }
+    internal interface IGetWrapper { object GetValue(ref object owner); }
+
+    internal delegate void ObjecSetData(ref object owner, object value);
+    internal delegate object ObjecGetData(ref object owner);
+    internal delegate object ObjecCreator();
+
     // ----------------------------------------------------
     internal class DelegateSetWrapper : ISetWrapper
     {
