@@ -27,11 +27,14 @@ namespace Mars.Json {
                 switch(jd.jsonType) {
                     case JsonData.EType.ARRAY: this.WriteArray(jd.Values); return;
                     case JsonData.EType.OBJECT: this.WriteObject(jd); return;
+                    case JsonData.EType.BOOLEAN: value = jd.AsBoolean(); break;
+                    case JsonData.EType.INTEGER: value = jd.AsInteger(); break;
                     case JsonData.EType.FLOAT: value = jd.AsFloat(); break;
                     case JsonData.EType.STRING: value = jd.AsString(); break;
-                    default: this._sb.Append(jd.AsString()); return;
                 }
             }
+            if(value is Enum)
+                value = Convert.ToInt64(value);
 
             if(value == null) {
                 this._sb.Append("null");
@@ -41,8 +44,6 @@ namespace Mars.Json {
                 this._sb.Append((bool)value ? "true" : "false");
             } else if(value is float || value is double) {
                 this._sb.Append(((IFormattable)value).ToString("R", CultureInfo.InvariantCulture));
-            } else if(value is Enum) {
-                this._sb.Append(Convert.ToInt64(value));
             } else if(value.GetType().IsPrimitive) {
                 this._sb.Append(Convert.ToString(value, CultureInfo.InvariantCulture));
             } else if(value is IDictionary) {

@@ -8,7 +8,7 @@ public class DecodeTests
 {
     [Fact]
     public void DecodesATree() {
-        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        CultureInfo.CurrentCulture = new CultureInfo("sv-SE");
         JsonData jd = JsonData.Decode(" { \"s\" : \"a\\\"\\\\\\/\\b\\f\\n\\r\\t\\u00e9\\u4E2D\",\n\t\"i\": -12, \"big\": 1234567890123, \"f\": 2.5e1, \"g\": 0.5,"
             + " \"t\": true, \"n\": null, \"a\": [1, [], {}], \"o\": {\"k\": false} } ");
 

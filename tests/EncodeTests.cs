@@ -6,8 +6,8 @@ namespace Mars.Json.Tests;
 
 public class EncodeTests
 {
-    const string Compact = "{\"a\":1,\"b\":[true,\"x\\\"\\\\\\n\\t\\u0001\"],\"c\":null,\"d\":1.5,\"e\":{},\"f\":[]}";
-    const string Indented = "{\n\t\"a\": 1,\n\t\"b\": [\n\t\ttrue,\n\t\t\"x\\\"\\\\\\n\\t\\u0001\"\n\t],\n\t\"c\": null,\n\t\"d\": 1.5,\n\t\"e\": {},\n\t\"f\": []\n}";
+    const string Compact = "{\"a\":1,\"b\":[true,\"x\\\"\\\\\\n\\t\\u0001\"],\"c\":null,\"d\":1.5,\"g\":-2,\"e\":{},\"f\":[]}";
+    const string Indented = "{\n\t\"a\": 1,\n\t\"b\": [\n\t\ttrue,\n\t\t\"x\\\"\\\\\\n\\t\\u0001\"\n\t],\n\t\"c\": null,\n\t\"d\": 1.5,\n\t\"g\": -2,\n\t\"e\": {},\n\t\"f\": []\n}";
 
     static JsonData Tree() {
         JsonData jd = JsonData.NewObject();
@@ -17,6 +17,7 @@ public class EncodeTests
         jd["b"].Add("x\"\\\n\t\u0001");
         jd["c"] = null;
         jd["d"] = 1.5;
+        jd["g"] = -2;
         jd["e"] = JsonData.NewObject();
         jd["f"] = JsonData.NewArray();
         return jd;
@@ -24,7 +25,7 @@ public class EncodeTests
 
     [Fact]
     public void EncodesATreeCompactOrIndented() {
-        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        CultureInfo.CurrentCulture = new CultureInfo("sv-SE");
         JsonData jd = Tree();
         Assert.Equal(Compact, jd.ToJson());
         Assert.Equal(Compact, JsonData.Encode(jd));
