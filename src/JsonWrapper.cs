@@ -6,36 +6,36 @@ namespace Mars.Json {
     internal interface ISetWrapper { void SetValue(ref object owner, object value); }
     internal interface IGetWrapper { object GetValue(ref object owner); }
 
-    internal delegate void ObjecSetData(ref object owner, object value);
-    internal delegate object ObjecGetData(ref object owner);
-    internal delegate object ObjecCreator();
+    internal delegate void ObjectSetData(ref object owner, object value);
+    internal delegate object ObjectGetData(ref object owner);
+    internal delegate object ObjectCreator();
 
     // ----------------------------------------------------
     internal class DelegateSetWrapper : ISetWrapper
     {
         public DelegateSetWrapper (MethodInfo mi) {
-            this._func = System.Delegate.CreateDelegate(typeof(ObjecSetData), mi) as ObjecSetData;
+            this._func = System.Delegate.CreateDelegate(typeof(ObjectSetData), mi) as ObjectSetData;
         }
 
         void ISetWrapper.SetValue(ref object owner, object value) {
             this._func.Invoke(ref owner, value);
         }
 
-        private ObjecSetData _func;
+        private ObjectSetData _func;
     }
 
     // ----------------------------------------------------
     internal class DelegateGetWrapper : IGetWrapper
     {
 		public DelegateGetWrapper (MethodInfo mi) {
-			_func = System.Delegate.CreateDelegate(typeof(ObjecGetData), mi) as ObjecGetData;
+			_func = System.Delegate.CreateDelegate(typeof(ObjectGetData), mi) as ObjectGetData;
         }
 
         object IGetWrapper.GetValue(ref object owner) {
             return this._func.Invoke(ref owner);
         }
 
-        private ObjecGetData _func;
+        private ObjectGetData _func;
     }
 
     // ----------------------------------------------------
@@ -210,7 +210,7 @@ namespace Mars.Json {
 
             var parameters = mi.GetParameters();
             if(parameters.Length == 0 && mi.ReturnType == this._type) {
-                this._creator = System.Delegate.CreateDelegate(typeof(ObjecCreator), mi) as ObjecCreator;
+                this._creator = System.Delegate.CreateDelegate(typeof(ObjectCreator), mi) as ObjectCreator;
             }
         }
 
@@ -266,7 +266,7 @@ namespace Mars.Json {
         public int PropCount { get { return this._propDict.Count; } }
 
         private Type _type;
-        private ObjecCreator _creator;
+        private ObjectCreator _creator;
         private Dictionary<string, JsonPropWrapper> _propDict = new Dictionary<string, JsonPropWrapper>();
         private static Dictionary<Type, JsonTypeWrapper> s_typeDict = new Dictionary<Type, JsonTypeWrapper>();
 
