@@ -70,20 +70,20 @@ namespace Mars.Json {
         public static implicit operator JsonData( UInt16 value ) { return JsonData_Integer.ConvertFrom(value); }
         public static implicit operator JsonData( UInt32 value ) { return JsonData_Integer.ConvertFrom(value); }
         public static implicit operator JsonData( UInt64 value ) { return JsonData_Integer.ConvertFrom((Int64)value); }
-        public static implicit operator JsonData( float value ) { return new JsonData_Float((double)value); }
+        public static implicit operator JsonData( float value ) { return new JsonData_Float(value); }
         public static implicit operator JsonData( double value ) { return new JsonData_Float(value); }
         public static implicit operator JsonData( string value ) { return JsonData_String.ConvertFrom(value); }
 
         public static implicit operator bool( JsonData value ) { return value != null ? value.AsBoolean() : false; }
         public static implicit operator byte( JsonData value ) { return value != null ? (byte)value.AsInteger() : (byte)0; }
         public static implicit operator Int16( JsonData value ) { return value != null ? (short)value.AsInteger() : (short)0; }
-        public static implicit operator Int32( JsonData value ) { return value != null ? (int)value.AsInteger() : (int)0; }
-        public static implicit operator Int64( JsonData value ) { return value != null ? (long)value.AsInteger() : (long)0; }
+        public static implicit operator Int32( JsonData value ) { return value != null ? (int)value.AsInteger() : 0; }
+        public static implicit operator Int64( JsonData value ) { return value != null ? value.AsInteger() : 0; }
         public static implicit operator UInt16( JsonData value ) { return value != null ? (ushort)value.AsInteger() : (ushort)0; }
-        public static implicit operator UInt32( JsonData value ) { return value != null ? (uint)value.AsInteger() : (uint)0; }
-        public static implicit operator UInt64( JsonData value ) { return (ulong)(value != null ? (long)value.AsInteger() : (long)0); }
-        public static implicit operator float( JsonData value ) { return value != null ? (float)value.AsFloat() : (float)0; }
-        public static implicit operator double( JsonData value ) { return value != null ? (double)value.AsFloat() : (double)0; }
+        public static implicit operator UInt32( JsonData value ) { return value != null ? (uint)value.AsInteger() : 0; }
+        public static implicit operator UInt64( JsonData value ) { return (ulong)(value != null ? value.AsInteger() : 0); }
+        public static implicit operator float( JsonData value ) { return value != null ? (float)value.AsFloat() : 0; }
+        public static implicit operator double( JsonData value ) { return value != null ? value.AsFloat() : 0; }
         public static implicit operator string( JsonData value ) { return value != null ? value.AsString() : "null"; }
 
         #endregion

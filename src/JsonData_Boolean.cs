@@ -11,8 +11,8 @@ namespace Mars.Json {
         }
 
         public override bool AsBoolean() { return _value; }
-        public override Int64 AsInteger() { return _value ? (long)1 : (long)0; }
-        public override double AsFloat() { return _value ? (double)1 : (double)0; }
+        public override Int64 AsInteger() { return _value ? 1 : 0; }
+        public override double AsFloat() { return _value ? 1 : 0; }
         public override string AsString() { return _value ? s_const[0] : s_const[1]; }
 
         private static string[] s_const = new string[] { "true", "false" };
