@@ -181,359 +181,359 @@ namespace Mars
 #region EasyFunction
     public static void DEBUG_MSG ( object message )
     {
-      UnityLogger ( ( int ) UJDebug.Level_Debug , s_debugLogger , false , -1 , Convert.ToString ( message ) , 4 );
+      UnityLogger ( UJDebug.Level_Debug , s_debugLogger , false , -1 , Convert.ToString ( message ) , 4 );
     }
 
     public static void DEBUG_MSG ( String message )
     {
-      UnityLogger ( ( int ) UJDebug.Level_Debug , s_debugLogger , false , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Debug , s_debugLogger , false , -1 , message , 4 );
     }
 
     public static void DEBUG_MSG ( String format , object arg0 )
     {
       String message = String.Format ( format , arg0 );
-      UnityLogger ( ( int ) UJDebug.Level_Debug , s_debugLogger , false , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Debug , s_debugLogger , false , -1 , message , 4 );
     }
 
     public static void DEBUG_MSG ( String format , params object[] args )
     {
       String message = String.Format ( format , args );
-      UnityLogger ( ( int ) UJDebug.Level_Debug , s_debugLogger , false , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Debug , s_debugLogger , false , -1 , message , 4 );
     }
 
     public static void DEBUG_MSG ( UJLogType mask , object message )
     {
-      UnityLogger ( ( int ) UJDebug.Level_Debug , s_debugLogger , false , ( int ) mask , Convert.ToString ( message ) , 4 );
+      UnityLogger ( UJDebug.Level_Debug , s_debugLogger , false , ( int ) mask , Convert.ToString ( message ) , 4 );
     }
 
     public static void DEBUG_MSG ( UJLogType mask , String message )
     {
-      UnityLogger ( ( int ) UJDebug.Level_Debug , s_debugLogger , false , ( int ) mask , message , 4 );
+      UnityLogger ( UJDebug.Level_Debug , s_debugLogger , false , ( int ) mask , message , 4 );
     }
 
     public static void DEBUG_MSG ( UJLogType mask , String format , object arg0 )
     {
       String message = String.Format ( format , arg0 );
-      UnityLogger ( ( int ) UJDebug.Level_Debug , s_debugLogger , false , ( int ) mask , message , 4 );
+      UnityLogger ( UJDebug.Level_Debug , s_debugLogger , false , ( int ) mask , message , 4 );
     }
 
     public static void DEBUG_MSG ( UJLogType mask , String format , params object[] args )
     {
       String message = String.Format ( format , args );
-      UnityLogger ( ( int ) UJDebug.Level_Debug , s_debugLogger , false , ( int ) mask , message , 4 );
+      UnityLogger ( UJDebug.Level_Debug , s_debugLogger , false , ( int ) mask , message , 4 );
     }
 
     public static void DEBUG_MSG ( bool toServer , object message )
     {
-      UnityLogger ( ( int ) UJDebug.Level_Debug , s_debugLogger , toServer , -1 , Convert.ToString ( message ) , 4 );
+      UnityLogger ( UJDebug.Level_Debug , s_debugLogger , toServer , -1 , Convert.ToString ( message ) , 4 );
     }
 
     public static void DEBUG_MSG ( bool toServer , String message )
     {
-      UnityLogger ( ( int ) UJDebug.Level_Debug , s_debugLogger , toServer , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Debug , s_debugLogger , toServer , -1 , message , 4 );
     }
 
     public static void DEBUG_MSG ( bool toServer , String format , object arg0 )
     {
       String message = String.Format ( format , arg0 );
-      UnityLogger ( ( int ) UJDebug.Level_Debug , s_debugLogger , toServer , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Debug , s_debugLogger , toServer , -1 , message , 4 );
     }
 
     public static void DEBUG_MSG ( bool toServer , String format , params object[] args )
     {
       String message = String.Format ( format , args );
-      UnityLogger ( ( int ) UJDebug.Level_Debug , s_debugLogger , toServer , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Debug , s_debugLogger , toServer , -1 , message , 4 );
     }
 
     public static void INFO_MSG ( object message )
     {
-      UnityLogger ( ( int ) UJDebug.Level_Info , s_infoLogger , false , -1 , Convert.ToString ( message ) , 4 );
+      UnityLogger ( UJDebug.Level_Info , s_infoLogger , false , -1 , Convert.ToString ( message ) , 4 );
     }
 
     public static void INFO_MSG ( String message )
     {
-      UnityLogger ( ( int ) UJDebug.Level_Info , s_infoLogger , false , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Info , s_infoLogger , false , -1 , message , 4 );
     }
 
     public static void INFO_MSG ( String format , object arg0 )
     {
       String message = String.Format ( format , arg0 );
-      UnityLogger ( ( int ) UJDebug.Level_Info , s_infoLogger , false , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Info , s_infoLogger , false , -1 , message , 4 );
     }
 
     public static void INFO_MSG ( String format , params object[] args )
     {
       String message = String.Format ( format , args );
-      UnityLogger ( ( int ) UJDebug.Level_Info , s_infoLogger , false , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Info , s_infoLogger , false , -1 , message , 4 );
     }
 
     public static void INFO_MSG ( UJLogType mask , object message )
     {
-      UnityLogger ( ( int ) UJDebug.Level_Info , s_infoLogger , false , ( int ) mask , Convert.ToString ( message ) , 4 );
+      UnityLogger ( UJDebug.Level_Info , s_infoLogger , false , ( int ) mask , Convert.ToString ( message ) , 4 );
     }
 
     public static void INFO_MSG ( UJLogType mask , String message )
     {
-      UnityLogger ( ( int ) UJDebug.Level_Info , s_infoLogger , false , ( int ) mask , message , 4 );
+      UnityLogger ( UJDebug.Level_Info , s_infoLogger , false , ( int ) mask , message , 4 );
     }
 
     public static void INFO_MSG ( UJLogType mask , String format , object arg0 )
     {
       String message = String.Format ( format , arg0 );
-      UnityLogger ( ( int ) UJDebug.Level_Info , s_infoLogger , false , ( int ) mask , message , 4 );
+      UnityLogger ( UJDebug.Level_Info , s_infoLogger , false , ( int ) mask , message , 4 );
     }
 
     public static void INFO_MSG ( UJLogType mask , String format , params object[] args )
     {
       String message = String.Format ( format , args );
-      UnityLogger ( ( int ) UJDebug.Level_Info , s_infoLogger , false , ( int ) mask , message , 4 );
+      UnityLogger ( UJDebug.Level_Info , s_infoLogger , false , ( int ) mask , message , 4 );
     }
 
     public static void INFO_MSG ( bool toServer , object message )
     {
-      UnityLogger ( ( int ) UJDebug.Level_Info , s_infoLogger , toServer , -1 , Convert.ToString ( message ) , 4 );
+      UnityLogger ( UJDebug.Level_Info , s_infoLogger , toServer , -1 , Convert.ToString ( message ) , 4 );
     }
 
     public static void INFO_MSG ( bool toServer , String message )
     {
-      UnityLogger ( ( int ) UJDebug.Level_Info , s_infoLogger , toServer , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Info , s_infoLogger , toServer , -1 , message , 4 );
     }
 
     public static void INFO_MSG ( bool toServer , String format , object arg0 )
     {
       String message = String.Format ( format , arg0 );
-      UnityLogger ( ( int ) UJDebug.Level_Info , s_infoLogger , toServer , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Info , s_infoLogger , toServer , -1 , message , 4 );
     }
 
     public static void INFO_MSG ( bool toServer , String format , params object[] args )
     {
       String message = String.Format ( format , args );
-      UnityLogger ( ( int ) UJDebug.Level_Info , s_infoLogger , toServer , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Info , s_infoLogger , toServer , -1 , message , 4 );
     }
 
     public static void NOTICE_MSG ( object message )
     {
-      UnityLogger ( ( int ) UJDebug.Level_Notice , s_noticeLogger , false , -1 , Convert.ToString ( message ) , 4 );
+      UnityLogger ( UJDebug.Level_Notice , s_noticeLogger , false , -1 , Convert.ToString ( message ) , 4 );
     }
 
     public static void NOTICE_MSG ( String message )
     {
-      UnityLogger ( ( int ) UJDebug.Level_Notice , s_noticeLogger , false , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Notice , s_noticeLogger , false , -1 , message , 4 );
     }
 
     public static void NOTICE_MSG ( String format , object arg0 )
     {
       String message = String.Format ( format , arg0 );
-      UnityLogger ( ( int ) UJDebug.Level_Notice , s_noticeLogger , false , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Notice , s_noticeLogger , false , -1 , message , 4 );
     }
 
     public static void NOTICE_MSG ( String format , params object[] args )
     {
       String message = String.Format ( format , args );
-      UnityLogger ( ( int ) UJDebug.Level_Notice , s_noticeLogger , false , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Notice , s_noticeLogger , false , -1 , message , 4 );
     }
 
     public static void NOTICE_MSG ( UJLogType mask , object message )
     {
-      UnityLogger ( ( int ) UJDebug.Level_Notice , s_noticeLogger , false , ( int ) mask , Convert.ToString ( message ) , 4 );
+      UnityLogger ( UJDebug.Level_Notice , s_noticeLogger , false , ( int ) mask , Convert.ToString ( message ) , 4 );
     }
 
     public static void NOTICE_MSG ( UJLogType mask , string message )
     {
-      UnityLogger ( ( int ) UJDebug.Level_Notice , s_noticeLogger , false , ( int ) mask , message , 4 );
+      UnityLogger ( UJDebug.Level_Notice , s_noticeLogger , false , ( int ) mask , message , 4 );
     }
 
     public static void NOTICE_MSG ( UJLogType mask , String format , object arg0 )
     {
       String message = String.Format ( format , arg0 );
-      UnityLogger ( ( int ) UJDebug.Level_Notice , s_noticeLogger , false , ( int ) mask , message , 4 );
+      UnityLogger ( UJDebug.Level_Notice , s_noticeLogger , false , ( int ) mask , message , 4 );
     }
 
     public static void NOTICE_MSG ( UJLogType mask , String format , params object[] args )
     {
       String message = String.Format ( format , args );
-      UnityLogger ( ( int ) UJDebug.Level_Notice , s_noticeLogger , false , ( int ) mask , message , 4 );
+      UnityLogger ( UJDebug.Level_Notice , s_noticeLogger , false , ( int ) mask , message , 4 );
     }
 
     public static void NOTICE_MSG ( bool toServer , object message )
     {
-      UnityLogger ( ( int ) UJDebug.Level_Notice , s_noticeLogger , toServer , -1 , Convert.ToString ( message ) , 4 );
+      UnityLogger ( UJDebug.Level_Notice , s_noticeLogger , toServer , -1 , Convert.ToString ( message ) , 4 );
     }
 
     public static void NOTICE_MSG ( bool toServer , String message )
     {
-      UnityLogger ( ( int ) UJDebug.Level_Notice , s_noticeLogger , toServer , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Notice , s_noticeLogger , toServer , -1 , message , 4 );
     }
 
     public static void NOTICE_MSG ( bool toServer , String format , object arg0 )
     {
       String message = String.Format ( format , arg0 );
-      UnityLogger ( ( int ) UJDebug.Level_Notice , s_noticeLogger , toServer , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Notice , s_noticeLogger , toServer , -1 , message , 4 );
     }
 
     public static void NOTICE_MSG ( bool toServer , String format , params object[] args )
     {
       String message = String.Format ( format , args );
-      UnityLogger ( ( int ) UJDebug.Level_Notice , s_noticeLogger , toServer , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Notice , s_noticeLogger , toServer , -1 , message , 4 );
     }
 
     public static void WARNING_MSG ( object message )
     {
-      UnityLogger ( ( int ) UJDebug.Level_Warning , s_warningLogger , false , -1 , Convert.ToString ( message ) , 4 );
+      UnityLogger ( UJDebug.Level_Warning , s_warningLogger , false , -1 , Convert.ToString ( message ) , 4 );
     }
 
     public static void WARNING_MSG ( String message )
     {
-      UnityLogger ( ( int ) UJDebug.Level_Warning , s_warningLogger , false , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Warning , s_warningLogger , false , -1 , message , 4 );
     }
 
     public static void WARNING_MSG ( String format , object arg0 )
     {
       String message = String.Format ( format , arg0 );
-      UnityLogger ( ( int ) UJDebug.Level_Warning , s_warningLogger , false , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Warning , s_warningLogger , false , -1 , message , 4 );
     }
 
     public static void WARNING_MSG ( String format , params object[] args )
     {
       String message = String.Format ( format , args );
-      UnityLogger ( ( int ) UJDebug.Level_Warning , s_warningLogger , false , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Warning , s_warningLogger , false , -1 , message , 4 );
     }
 
     public static void WARNING_MSG ( UJLogType mask , object message )
     {
-      UnityLogger ( ( int ) UJDebug.Level_Warning , s_warningLogger , false , ( int ) mask , Convert.ToString ( message ) , 4 );
+      UnityLogger ( UJDebug.Level_Warning , s_warningLogger , false , ( int ) mask , Convert.ToString ( message ) , 4 );
     }
 
     public static void WARNING_MSG ( UJLogType mask , String message )
     {
-      UnityLogger ( ( int ) UJDebug.Level_Warning , s_warningLogger , false , ( int ) mask , message , 4 );
+      UnityLogger ( UJDebug.Level_Warning , s_warningLogger , false , ( int ) mask , message , 4 );
     }
 
     public static void WARNING_MSG ( UJLogType mask , String format , object arg0 )
     {
       String message = String.Format ( format , arg0 );
-      UnityLogger ( ( int ) UJDebug.Level_Warning , s_warningLogger , false , ( int ) mask , message , 4 );
+      UnityLogger ( UJDebug.Level_Warning , s_warningLogger , false , ( int ) mask , message , 4 );
     }
 
     public static void WARNING_MSG ( UJLogType mask , String format , params object[] args )
     {
       String message = String.Format ( format , args );
-      UnityLogger ( ( int ) UJDebug.Level_Warning , s_warningLogger , false , ( int ) mask , message , 4 );
+      UnityLogger ( UJDebug.Level_Warning , s_warningLogger , false , ( int ) mask , message , 4 );
     }
 
     public static void WARNING_MSG ( bool toServer , object message )
     {
-      UnityLogger ( ( int ) UJDebug.Level_Warning , s_warningLogger , toServer , -1 , Convert.ToString ( message ) , 4 );
+      UnityLogger ( UJDebug.Level_Warning , s_warningLogger , toServer , -1 , Convert.ToString ( message ) , 4 );
     }
 
     public static void WARNING_MSG ( bool toServer , String message )
     {
-      UnityLogger ( ( int ) UJDebug.Level_Warning , s_warningLogger , toServer , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Warning , s_warningLogger , toServer , -1 , message , 4 );
     }
 
     public static void WARNING_MSG ( bool toServer , String format , object arg0 )
     {
       String message = String.Format ( format , arg0 );
-      UnityLogger ( ( int ) UJDebug.Level_Warning , s_warningLogger , toServer , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Warning , s_warningLogger , toServer , -1 , message , 4 );
     }
 
     public static void WARNING_MSG ( bool toServer , String format , params object[] args )
     {
       String message = String.Format ( format , args );
-      UnityLogger ( ( int ) UJDebug.Level_Warning , s_warningLogger , toServer , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Warning , s_warningLogger , toServer , -1 , message , 4 );
     }
 
     public static void ERROR_MSG ( object message )
     {
-      UnityLogger ( ( int ) UJDebug.Level_Error , s_errorLogger , false , -1 , Convert.ToString ( message ) , 4 );
+      UnityLogger ( UJDebug.Level_Error , s_errorLogger , false , -1 , Convert.ToString ( message ) , 4 );
     }
 
     public static void ERROR_MSG ( String message )
     {
-      UnityLogger ( ( int ) UJDebug.Level_Error , s_errorLogger , false , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Error , s_errorLogger , false , -1 , message , 4 );
     }
 
     public static void ERROR_MSG ( String format , object arg0 )
     {
       String message = String.Format ( format , arg0 );
-      UnityLogger ( ( int ) UJDebug.Level_Error , s_errorLogger , false , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Error , s_errorLogger , false , -1 , message , 4 );
     }
 
     public static void ERROR_MSG ( String format , params object[] args )
     {
       String message = String.Format ( format , args );
-      UnityLogger ( ( int ) UJDebug.Level_Error , s_errorLogger , false , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Error , s_errorLogger , false , -1 , message , 4 );
     }
 
     public static void ERROR_MSG ( UJLogType mask , object message )
     {
-      UnityLogger ( ( int ) UJDebug.Level_Error , s_errorLogger , false , ( int ) mask , Convert.ToString ( message ) , 4 );
+      UnityLogger ( UJDebug.Level_Error , s_errorLogger , false , ( int ) mask , Convert.ToString ( message ) , 4 );
     }
 
     public static void ERROR_MSG ( UJLogType mask , String message )
     {
-      UnityLogger ( ( int ) UJDebug.Level_Error , s_errorLogger , false , ( int ) mask , message , 4 );
+      UnityLogger ( UJDebug.Level_Error , s_errorLogger , false , ( int ) mask , message , 4 );
     }
 
     public static void ERROR_MSG ( UJLogType mask , String format , object arg0 )
     {
       String message = String.Format ( format , arg0 );
-      UnityLogger ( ( int ) UJDebug.Level_Error , s_errorLogger , false , ( int ) mask , message , 4 );
+      UnityLogger ( UJDebug.Level_Error , s_errorLogger , false , ( int ) mask , message , 4 );
     }
 
     public static void ERROR_MSG ( UJLogType mask , String format , params object[] args )
     {
       String message = String.Format ( format , args );
-      UnityLogger ( ( int ) UJDebug.Level_Error , s_errorLogger , false , ( int ) mask , message , 4 );
+      UnityLogger ( UJDebug.Level_Error , s_errorLogger , false , ( int ) mask , message , 4 );
     }
 
     public static void ERROR_MSG ( bool toServer , object message )
     {
-      UnityLogger ( ( int ) UJDebug.Level_Error , s_errorLogger , toServer , -1 , Convert.ToString ( message ) , 4 );
+      UnityLogger ( UJDebug.Level_Error , s_errorLogger , toServer , -1 , Convert.ToString ( message ) , 4 );
     }
 
     public static void ERROR_MSG ( bool toServer , String message )
     {
-      UnityLogger ( ( int ) UJDebug.Level_Error , s_errorLogger , toServer , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Error , s_errorLogger , toServer , -1 , message , 4 );
     }
 
     public static void ERROR_MSG ( bool toServer , String format , object arg0 )
     {
       String message = String.Format ( format , arg0 );
-      UnityLogger ( ( int ) UJDebug.Level_Error , s_errorLogger , toServer , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Error , s_errorLogger , toServer , -1 , message , 4 );
     }
 
     public static void ERROR_MSG ( bool toServer , String format , params object[] args )
     {
       String message = String.Format ( format , args );
-      UnityLogger ( ( int ) UJDebug.Level_Error , s_errorLogger , toServer , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Error , s_errorLogger , toServer , -1 , message , 4 );
     }
 
     public static void CRITICAL_MSG ( object message )
     {
       // force send to server
-      UnityLogger ( ( int ) UJDebug.Level_Exception , s_errorLogger , true , -1 , Convert.ToString ( message ) , 4 );
+      UnityLogger ( UJDebug.Level_Exception , s_errorLogger , true , -1 , Convert.ToString ( message ) , 4 );
 
     }
 
     public static void CRITICAL_MSG ( String message )
     {
       // force send to server
-      UnityLogger ( ( int ) UJDebug.Level_Exception , s_errorLogger , true , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Exception , s_errorLogger , true , -1 , message , 4 );
     }
 
     public static void CRITICAL_MSG ( String format , object arg0 )
     {
       // force send to server
       String message = String.Format ( format , arg0 );
-      UnityLogger ( ( int ) UJDebug.Level_Exception , s_errorLogger , true , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Exception , s_errorLogger , true , -1 , message , 4 );
     }
 
     public static void CRITICAL_MSG ( String format , params object[] args )
     {
       // force send to server
       String message = String.Format ( format , args );
-      UnityLogger ( ( int ) UJDebug.Level_Exception , s_errorLogger , true , -1 , message , 4 );
+      UnityLogger ( UJDebug.Level_Exception , s_errorLogger , true , -1 , message , 4 );
     }
     #endregion
   }
