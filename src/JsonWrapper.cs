@@ -257,7 +257,7 @@ namespace Mars.Json {
 
         public object CreateInstance() { return _creator != null ? _creator() : System.Activator.CreateInstance(_type); }
 
-        public System.Collections.Generic. Dictionary<string, JsonPropWrapper>.Enumerator GetEnumerator() { return _propDict.GetEnumerator(); }
+        public Dictionary<string, JsonPropWrapper>.Enumerator GetEnumerator() { return _propDict.GetEnumerator(); }
         public bool TryGetValue(string key, out JsonPropWrapper jpi) { return _propDict.TryGetValue(key, out jpi); }
 
         public System.Type ListElementType { get { return this._listElementType; } }
