@@ -42,8 +42,7 @@ namespace Mars
       s_maskNames = new string[CMaxLogMask];
       for ( int index = 0 ; index < CMaxLogMask ; ++index )
         s_maskNames[index] = string.Empty;
-      var LogTypes = System.Enum.GetValues ( typeof ( UJLogType ) );
-      foreach ( UJLogType value in LogTypes )
+      foreach ( UJLogType value in System.Enum.GetValues ( typeof ( UJLogType ) ) )
       {
         int intval = ( int ) value;
         if ( intval >= 0 && intval < CMaxLogMask )
